@@ -1523,11 +1523,11 @@ namespace VelteRix
 			
 			// The Send To folder is read on open. Each list entry is a file name without its
 			// extension.
-			string[] files = Directory.GetFiles(System.Environment.GetFolderPath(System.Environment.SpecialFolder.SendTo));
+			string[] files = Directory.GetFiles(Program.KatalogWyslijDo());
 			foreach (string file in files)
 			{
 				FileInfo fileInfo = new FileInfo(file);
-				if (fileInfo.Name.Substring(0, 4) == "BRIVAVIK-")
+				if (fileInfo.Name.StartsWith("BRIVAVIK-"))
 				{
 					string s = fileInfo.Name.Substring(0, fileInfo.Name.Length - fileInfo.Extension.Length);
 					_ListaWyslijDo.Items.Add(s);
@@ -2201,7 +2201,7 @@ namespace VelteRix
 			string path, newFileName;
 			try
 			{
-				path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.SendTo);
+				path = Program.KatalogWyslijDo();
 				newFileName = String.Format("{0}\\BRIVAVIK-{1}.exe", path, Config.ToString());
 				
 				// Overwrites an existing file of the same name.
@@ -2218,11 +2218,11 @@ namespace VelteRix
 			// Runs after success and failure alike, so the sorted list shows what is actually in
 			// the folder.
 			_ListaWyslijDo.Items.Clear();
-			string[] files = Directory.GetFiles(System.Environment.GetFolderPath(System.Environment.SpecialFolder.SendTo));
+			string[] files = Directory.GetFiles(Program.KatalogWyslijDo());
 			foreach (string file in files)
 			{
 				FileInfo fileInfo = new FileInfo(file);
-				if (fileInfo.Name.Substring(0, 4) == "BRIVAVIK-")
+				if (fileInfo.Name.StartsWith("BRIVAVIK-"))
 				{
 					string s = fileInfo.Name.Substring(0, fileInfo.Name.Length - fileInfo.Extension.Length);
 					_ListaWyslijDo.Items.Add(s);
@@ -2235,7 +2235,7 @@ namespace VelteRix
 			{
 				try
 				{
-					string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.SendTo);
+					string path = Program.KatalogWyslijDo();
 					// List entries carry no extension, so .exe is added back to find the file.
 					string s = String.Format("{0}\\{1}.exe", path, _ListaWyslijDo.Items[_ListaWyslijDo.SelectedIndex]);
 					if (File.Exists(s))
@@ -2252,11 +2252,11 @@ namespace VelteRix
 				}
 			}
 			_ListaWyslijDo.Items.Clear();
-			string[] files = Directory.GetFiles(System.Environment.GetFolderPath(System.Environment.SpecialFolder.SendTo));
+			string[] files = Directory.GetFiles(Program.KatalogWyslijDo());
 			foreach (string file in files)
 			{
 				FileInfo fileInfo = new FileInfo(file);
-				if (fileInfo.Name.Substring(0, 4) == "BRIVAVIK-")
+				if (fileInfo.Name.StartsWith("BRIVAVIK-"))
 				{
 					string s = fileInfo.Name.Substring(0, fileInfo.Name.Length - fileInfo.Extension.Length);
 					_ListaWyslijDo.Items.Add(s);

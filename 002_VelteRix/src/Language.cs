@@ -21,7 +21,7 @@ namespace VelteRix
             string path =
                 Environment.GetFolderPath(
                     Environment.SpecialFolder.LocalApplicationData) +
-                "\\BRIVAVIK-Resizer";
+                "\\SNS-Resizer";
             string fileName = path + "\\Language.txt";
 
             // The language code is the first two letters of the current culture name, unless the
@@ -85,7 +85,7 @@ namespace VelteRix
             string path =
                    Environment.GetFolderPath(
                        Environment.SpecialFolder.LocalApplicationData) +
-                   "\\BRIVAVIK-Resizer";
+                   "\\SNS-Resizer";
             string fileName = path + "\\Language.txt";
             try
             {

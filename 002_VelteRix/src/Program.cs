@@ -9,63 +9,13 @@ using System.Threading;
 
 namespace VelteRix
 {
-    class Program
+    partial class Program
     {
         private static string _DcrawFile;
         private static byte[] _Buffer = new Byte[5120000];
         private static EncoderParameters _EncoderParameters;
         private static ImageCodecInfo _Encoder;
         private static Configuration _Config;
-
-        // -----------------------------------------------------------------------------------------------
-        internal static Bitmap OdczytZnakuWodnego(string file)
-        {
-            // This reads this program's own executable. A watermark image may be appended to its
-            // end, followed by a 7-byte trailer: the ASCII characters "BRIVAVIK" and then an Int32
-            // with the image length. The file must fit in this fixed buffer.
-            Bitmap resIcon = null;
-            byte[] buffer = new byte[10383360];
-            int pos;
-
-            using (BinaryReader blob = new BinaryReader(File.OpenRead(file)))
-            {
-                pos = (int)blob.BaseStream.Length;
-
-                blob.Read(buffer, 0, pos);
-            }
-
-            using (MemoryStream stream = new MemoryStream(buffer))
-            {
-                using (BinaryReader reader = new BinaryReader(stream))
-                {
-                    // The trailer occupies the last 7 bytes. Without the "BRIVAVIK" marker, null is
-                    // returned and no watermark is used.
-                    reader.BaseStream.Seek(pos - 7, SeekOrigin.Begin);
-
-                    if (reader.ReadChar() == 'S' && reader.ReadChar() == 'N' && reader.ReadChar() == 'S')
-                    {
-                        int mark = reader.ReadInt32();
-                        int watermarkImageLength = mark;
-
-                        // The image bytes lie directly before the trailer, starting at pos -
-                        // length - 7.
-                        reader.BaseStream.Seek(pos - watermarkImageLength - 7, SeekOrigin.Begin);
-
-                        byte[] imageBytes = new byte[watermarkImageLength];
-
-                        using (MemoryStream stream2 = new MemoryStream(imageBytes))
-                        {
-                            stream2.Write(buffer, pos - watermarkImageLength - 7, watermarkImageLength);
-
-                            stream2.Seek(0, SeekOrigin.Begin);
-                            resIcon = new Bitmap(stream2);
-                        }
-                    }
-                }
-            }
-
-            return resIcon;
-        }
 
         // -----------------------------------------------------------------------------------------------
         private static System.Diagnostics.Process CreateRawProcess(string parameter)
@@ -256,20 +206,26 @@ namespace VelteRix
 
             Image result = ImageEx.GetImage(bitmap, _Config, dt);
 
-            // The Software tag (0x131) is always set on the output. The copy loop below skips
-            // 0x131 so that this value is not overwritten.
-            result.SetPropertyItem(Exif.CreatePropertyItem((Exif.TagID)0x131, "BRIVAVIK-Resizer v1.7.2"));
-
-            if (_Config.KopiowanieMetadanych)
+            // Mono's libgdiplus takes property items only on pictures decoded from a file and
+            // throws NotSupportedException here; the picture is then saved without metadata.
+            try
             {
-                if (orientationPropertyItem != null)
-                    result.SetPropertyItem(orientationPropertyItem);
+                // The Software tag (0x131) is always set on the output. The copy loop below skips
+                // 0x131 so that this value is not overwritten.
+                result.SetPropertyItem(Exif.CreatePropertyItem((Exif.TagID)0x131, "BRIVAVIK-Resizer v1.7.2"));
 
-                // 0x112 is skipped because the corrected orientation item was already set above.
-                foreach (PropertyItem pi in bitmap.PropertyItems)
-                    if (pi.Id != 0x0131 && pi.Id != 0x0112)
-                        result.SetPropertyItem(pi);
+                if (_Config.KopiowanieMetadanych)
+                {
+                    if (orientationPropertyItem != null)
+                        result.SetPropertyItem(orientationPropertyItem);
+
+                    // 0x112 is skipped because the corrected orientation item was already set above.
+                    foreach (PropertyItem pi in bitmap.PropertyItems)
+                        if (pi.Id != 0x0131 && pi.Id != 0x0112)
+                            result.SetPropertyItem(pi);
+                }
             }
+            catch (NotSupportedException) { }
 
             return result;
         }
@@ -436,9 +392,9 @@ namespace VelteRix
             else
             {
                 FileInfo fi = new FileInfo(System.Environment.GetCommandLineArgs()[0]);
-                // The configuration name is the executable name after its first four characters,
+                // The configuration name is the executable name after "BRIVAVIK-" (nine characters),
                 // up to the first dot. For example, "BRIVAVIK-Web.exe" gives "Web".
-                string confName = fi.Name.Substring(4, fi.Name.Length - 4).Split(new char[] { '.' })[0];
+                string confName = fi.Name.Substring(9, fi.Name.Length - 9).Split(new char[] { '.' })[0];
 
                 try
                 {
@@ -566,7 +522,7 @@ namespace VelteRix
                                     if (_Config.ZachowanieStrukturyPodkatalogow)
                                     {
                                         // Wersja z zachowaniem struktury podkatalogów
-                                        string[] newPath = srcName.Value.Substring(idx, srcName.Value.Length - idx).Split(new char[] { '\\' });
+                                        string[] newPath = srcName.Value.Substring(idx, srcName.Value.Length - idx).Split(new char[] { '\\', Path.DirectorySeparatorChar });
                                         string newDir2 = newDir;
 
                                         for (int i = 0; i < (newPath).Length - 1; i++)
@@ -596,6 +552,10 @@ namespace VelteRix
                                 }
                                 else
                                     destName = String.Format(@"{0}-{1}{2}", srcFullName.Substring(0, srcFullName.Length - fi.Extension.Length), confName, ".jpg");
+
+                                // Image.Save hands the name to libgdiplus as it is, past MONO_IOMAP's
+                                // mapping of the backslashes above.
+                                destName = destName.Replace('\\', Path.DirectorySeparatorChar);
 
                                 if (_Config.Limit)
                                 {
@@ -664,16 +624,6 @@ namespace VelteRix
 
             return null;
         }
-    }
-
-    public enum JakoscObrazu
-    {
-        Najlepsza = 0,
-        Wysoka = 1,
-        Srednia = 2,
-        Niska = 3,
-        Inna = 4,
-        Limit = 5,
     }
 
     public enum MetodaSkalowania
