@@ -7,6 +7,16 @@ namespace VelteRix
     public static partial class ImageEx
     {
         /// <summary>
+        /// The opacity, 0..255, of a transparency setting 0..9, shared by the date stamp and the
+        /// frame.
+        /// </summary>
+        private static int Nieprzezroczystosc(
+            int przezroczystosc)
+        {
+            return (int)(Math.Pow(9 - przezroczystosc, 1.5) * 9.0 + 12.0);
+        }
+
+        /// <summary>
         /// Builds one colour channel of the output (0 = B, 1 = G, 2 = R of 24bpp pixels): scales
         /// the source, cuts the window of rect out of it, then draws the frame and the watermark.
         /// The three channels run at once on the same locked buffers, and each one reads and
@@ -90,7 +100,7 @@ namespace VelteRix
             {
                 // Transparent: the outer frame pixels of the picture, blended with the same
                 // opacity scale as the date stamp.
-                int opacity = (int)(Math.Pow(9 - frameTransparency, 1.5) * 9.0 + 12.0);
+                int opacity = Nieprzezroczystosc(frameTransparency);
                 int opacity1 = 255 - opacity;
 
                 for (int j = 0; j < rect.Height; ++j)

@@ -1049,7 +1049,7 @@ namespace VelteRix
                 // Setting 0 gives 9^1.5*9+12 = 255 (fully opaque) and setting 9 gives 12. Values
                 // above 9 raise a negative number to 1.5, which yields NaN.
                 int opacity =
-                    (int)(Math.Pow(9 - config.PrzezroczystoscCzcionki, 1.5) * 9.0 + 12.0);
+                    Nieprzezroczystosc(config.PrzezroczystoscCzcionki);
                 int opacity1 = 255 - opacity;
 
 
