@@ -1038,7 +1038,7 @@ namespace VelteRix
                     Rectangle.Round(
                         dst.GetBounds(
                             ref unit)),
-                    ImageLockMode.WriteOnly,
+                    ImageLockMode.ReadWrite,
                     PixelFormat.Format24bppRgb);
 
                 int resX = rect.Width;

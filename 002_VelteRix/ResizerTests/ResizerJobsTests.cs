@@ -142,6 +142,24 @@ namespace VelteRix
         }
 
         [Fact]
+        public void ATransparentDateStampLeavesThePictureAwayFromTheTextUnchanged()
+        {
+            using (ResizerRun run = new ResizerRun())
+            using (Bitmap flat = ResizerRun.Picture(400, 300, Color.FromArgb(60, 60, 60)))
+            {
+                string taken = run.Jpeg("taken.jpg", flat, dateTaken: "2015:06:14 10:20:30");
+
+                // Position 5 (centre), size 9, transparency 1, red.
+                run.Run(run.Resizer("D-400D591F00"), taken);
+
+                string result = run.File("taken-D-400D591F00.jpg");
+                Assert.True(RedPixels(result, new Rectangle(100, 100, 200, 100)) > 100);
+                using (Bitmap bitmap = ResizerRun.Load(result))
+                    Assert.True(ResizerRun.Near(bitmap.GetPixel(10, 10), Color.FromArgb(60, 60, 60), 6));
+            }
+        }
+
+        [Fact]
         public void R6_AnOpaqueFrameGrowsThePicture_ATransparentOneBlendsOverIt()
         {
             using (ResizerRun run = new ResizerRun())
