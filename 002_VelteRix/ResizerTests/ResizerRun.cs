@@ -4,6 +4,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
+using Xunit;
+
+// libgdiplus runs in this test host as well: one test at a time, as in ConfiguratorTests.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace VelteRix
 {
