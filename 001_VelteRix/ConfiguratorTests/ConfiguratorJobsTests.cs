@@ -49,8 +49,10 @@ namespace VelteRix
                     Assert.Equal("BRIVAVIK-Foto-640x480Q75SRDF053222", Label(form).Text);
                 });
 
-                // A name that is no preset opens the default one.
+                // A name that is no preset opens the default one; a 'D' among the frame's colour
+                // digits is no date stamp.
                 ConfiguratorRun.Main(run.Resizer("Resizer"), form => Assert.Equal("BRIVAVIK-Resizer-800", Label(form).Text));
+                ConfiguratorRun.Main(run.Resizer("Web-800F1530D0"), form => Assert.Equal("BRIVAVIK-Web-800F1530D0", Label(form).Text));
             }
         }
 

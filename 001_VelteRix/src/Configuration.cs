@@ -52,7 +52,7 @@ namespace VelteRix
             string dlugoscDluzszejKrawedzi = string.Empty;
             string dlugoscKrotszejKrawedzi = string.Empty;
 
-            if (parameters.Split('-').Length == 2)
+            if (parameters.Split('-').Length == 2 && parameters.Split('-')[1] != string.Empty)
             {
                 parameters = parameters.Split('-')[1];
                 // ToString writes the watermark flag as 'W', but 'W' also starts a width size;
@@ -174,7 +174,10 @@ namespace VelteRix
                 catch { throw new Exception(Language.GetText(52)); }
             }
 
-            if (parameters.Contains('D'))
+            // With the date stamp off, a 'D' can only be one of the frame's colour digits, as in
+            // "F153DDD"; that one is not the date flag.
+            int f = parameters.IndexOf('F'), d = parameters.IndexOf('D');
+            if (parameters.Contains('D') && !(f >= 0 && d > f + 3 && d < f + 7 && char.IsDigit(parameters[f + 1]) && char.IsDigit(parameters[f + 3])))
             {
                 DataWykonania = true;
 
@@ -330,9 +333,9 @@ namespace VelteRix
                     case JakoscObrazu.Wysoka: _WspolczynnikKompresji = 90; Limit = false; break;
                     case JakoscObrazu.Srednia: _WspolczynnikKompresji = 75; Limit = false; break;
                     case JakoscObrazu.Niska: _WspolczynnikKompresji = 50; Limit = false; break;
-                    // Keeps a custom factor unless it is over 1000, which can only be a left-over
+                    // Keeps a custom factor unless it is over 100, which can only be a left-over
                     // size limit, and then resets it to 100.
-                    case JakoscObrazu.Inna: if (_WspolczynnikKompresji > 1000) _WspolczynnikKompresji = 100; Limit = false; break;
+                    case JakoscObrazu.Inna: if (_WspolczynnikKompresji > 100) _WspolczynnikKompresji = 100; Limit = false; break;
                     case JakoscObrazu.Limit: if (_WspolczynnikKompresji < 1) _WspolczynnikKompresji = 1; Limit = true; break;
                 }
             }

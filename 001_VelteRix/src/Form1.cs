@@ -2428,6 +2428,8 @@ namespace VelteRix
 		void _UsunZnak_Click(object sender, EventArgs e)
 		{
 			Config.ObrazZnakuWodnego = null;
+			_ZapiszZnak.Enabled = false;
+			_UsunZnak.Enabled = false;
 			// Unchecking goes through checkBox1_CheckedChanged, which disables the panel and
 			// redraws. Nothing happens there if the box was already clear.
 			_ZnakWodny.Checked = false;

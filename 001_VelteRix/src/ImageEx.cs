@@ -1079,6 +1079,7 @@ namespace VelteRix
                 dst1.UnlockBits(srcData);
                 dst.UnlockBits(dstData);
             }
+            dst1.Dispose();
                 
 
             return dst;

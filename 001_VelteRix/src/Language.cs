@@ -24,11 +24,11 @@ namespace VelteRix
 
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\SNS-Resizer";
             string file = dir + @"\Language.txt";
-            // Two-letter prefix of the current culture; used only when no saved choice can be
-            // read.
-            string name = Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2);
+            // Two-letter language code of the current culture ("iv" for the invariant culture,
+            // whose name is empty); used only when no saved choice can be read.
+            string name = Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
 
-            // Any failure to read the saved file is swallowed, so the culture prefix stands.
+            // Any failure to read the saved file is swallowed, so the culture's language stands.
             try
             {
                 if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);

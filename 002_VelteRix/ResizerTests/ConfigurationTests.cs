@@ -88,9 +88,18 @@ namespace VelteRix
         [InlineData("Web-H480D")]
         [InlineData("Web-800x600D3524A0F05388FW7CT")]
         [InlineData("Web-_1920x1080FW3E")]
+        [InlineData("Web-800F1530D0")]
         public void ToStringIsReadBackByTheParser(string preset)
         {
             Assert.Equal(preset, new Configuration(preset).ToString());
+        }
+
+        [Fact]
+        public void ALimitLeftOverByCustomQualityBecomesQuality100()
+        {
+            Configuration config = new Configuration("Web-800L500") { JakoscObrazu = JakoscObrazu.Inna };
+
+            Assert.Equal("Web-800Q100", new Configuration(config.ToString()).ToString());
         }
 
         [Fact]

@@ -273,11 +273,16 @@ namespace VelteRix
                     Assert.True(System.IO.File.Exists(run.File("data/SNS-Resizer/SNS-Configurator.exe")));
                     int id = Configurator(run.Dir, exe);
                     Assert.NotEqual(0, id);
+                    // It is still running a moment later, also in the invariant culture (LANG=C),
+                    // whose name is empty.
+                    Thread.Sleep(3000);
+                    Assert.Equal(id, Configurator(run.Dir, exe));
                     using (Process configurator = Process.GetProcessById(id))
                     {
                         configurator.Kill();
                         configurator.WaitForExit();
                     }
+                    run.Lang = "C";
                 }
                 Assert.False(System.IO.File.Exists(run.File("src-Resizer.jpg")));
             }
@@ -295,6 +300,8 @@ namespace VelteRix
                 for (int i = 1; i < 10; i++)
                     Directory.CreateDirectory(run.File("data/SNS-Resizer/SNS-Configurator-" + i + ".exe"));
 
+                Assert.Contains("konfiguratora", run.Run(run.Resizer("Resizer")));
+                run.Lang = "C";
                 Assert.Contains("konfiguratora", run.Run(run.Resizer("Resizer")));
             }
         }

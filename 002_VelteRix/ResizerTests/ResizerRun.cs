@@ -18,6 +18,7 @@ namespace VelteRix
     sealed class ResizerRun : IDisposable
     {
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "resizer-" + Guid.NewGuid().ToString("N"));
+        public string Lang = "en_US.UTF-8";
 
         public ResizerRun()
         {
@@ -71,7 +72,7 @@ namespace VelteRix
                 WorkingDirectory = Dir
             };
             info.EnvironmentVariables["XDG_DATA_HOME"] = File("data");
-            info.EnvironmentVariables["LANG"] = "en_US.UTF-8";
+            info.EnvironmentVariables["LANG"] = Lang;
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             Process process = Process.Start(info);
             process.StandardInput.Close();

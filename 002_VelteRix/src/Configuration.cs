@@ -42,7 +42,7 @@ namespace VelteRix
             this.Nazwa = parameters.Split('-')[0];
             string size = string.Empty;
             string size2 = string.Empty;
-            if (parameters.Split('-').Length == 2)
+            if (parameters.Split('-').Length == 2 && parameters.Split('-')[1] != string.Empty)
             {
                 parameters = parameters.Split('-')[1];
                 // Every 'W' after the first character is read as the watermark flag 'Z'; a leading
@@ -216,7 +216,12 @@ namespace VelteRix
                 }
             }
             int i;
-            if (parameters.Contains("D"))
+            // With the date stamp off, a 'D' can only be one of the frame's colour digits, as in
+            // "F153DDD"; that one is not the date flag.
+            int f = parameters.IndexOf('F'), d = parameters.IndexOf('D');
+            if (parameters.Contains("D") &&
+                !(f >= 0 && d > f + 3 && d < f + 7 &&
+                  char.IsDigit(parameters[f + 1]) && char.IsDigit(parameters[f + 3])))
             {
                 this.DataWykonania = true;
                 // 'D' alone keeps the default stamp: position 9, size 1, opacity digit 0, yellow.
@@ -472,9 +477,9 @@ namespace VelteRix
                         this.Limit = false;
                         break;
                     case VelteRix.JakoscObrazu.Inna:
-                        // A value above 1000 can only be a size limit, so switching to custom
+                        // A value above 100 can only be a size limit, so switching to custom
                         // quality falls back to 100.
-                        if (this._WspolczynnikKompresji > 1000)
+                        if (this._WspolczynnikKompresji > 100)
                         {
                             this._WspolczynnikKompresji = 100;
                         }

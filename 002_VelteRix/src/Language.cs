@@ -24,10 +24,11 @@ namespace VelteRix
                 "\\SNS-Resizer";
             string fileName = path + "\\Language.txt";
 
-            // The language code is the first two letters of the current culture name, unless the
-            // saved Language.txt file overrides it.
+            // The language code is the two-letter language of the current culture ("iv" for the
+            // invariant culture, whose name is empty), unless the saved Language.txt file
+            // overrides it.
             string cultureName =
-                Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2);
+                Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
             try
             {
                 if (!Directory.Exists(path))

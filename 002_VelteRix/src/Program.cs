@@ -61,21 +61,22 @@ namespace VelteRix
         // -----------------------------------------------------------------------------------------------
         private static Bitmap OdczytRaw(string file)
         {
-            System.Diagnostics.Process dcraw = CreateRawProcess(file);
+            using (System.Diagnostics.Process dcraw = CreateRawProcess(file))
+            {
+                dcraw.StartInfo.UseShellExecute = false;
+                dcraw.StartInfo.RedirectStandardOutput = true;
+                dcraw.StartInfo.RedirectStandardError = true;
+                dcraw.Start();
 
-            dcraw.StartInfo.UseShellExecute = false;
-            dcraw.StartInfo.RedirectStandardOutput = true;
-            dcraw.StartInfo.RedirectStandardError = true;
-            dcraw.Start();
+                // Odczyt obrazu z wyjścia
+                Bitmap result = new Bitmap(dcraw.StandardOutput.BaseStream);
 
-            // Odczyt obrazu z wyjścia
-            Bitmap result = new Bitmap(dcraw.StandardOutput.BaseStream);
+                dcraw.WaitForExit();
 
-            dcraw.WaitForExit();
+                int exitCode = dcraw.ExitCode;
 
-            int exitCode = dcraw.ExitCode;
-
-            return result;
+                return result;
+            }
         }
 
         // -----------------------------------------------------------------------------------------------
@@ -591,6 +592,11 @@ namespace VelteRix
                                 System.Console.ForegroundColor = ConsoleColor.Yellow;
                                 System.Console.WriteLine(" IGNORED");
                             }
+
+                            if (dest1 != null)
+                                dest1.Dispose();
+                            if (src2 != null)
+                                src2.Dispose();
                         }
                         catch
                         {
