@@ -507,7 +507,7 @@ namespace VelteRix
 			this._ZnakWodny.TabIndex = 4;
 			this._ZnakWodny.Text = "Znak wodny";
 			this._ZnakWodny.UseVisualStyleBackColor = true;
-			this._ZnakWodny.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+			this._ZnakWodny.CheckedChanged += new System.EventHandler(this._ZnakWodny_CheckedChanged);
 			// 
 			// _Polozenie9
 			// 
@@ -1254,7 +1254,7 @@ namespace VelteRix
 			this._Informacje.Text = "Informacje";
 			this._Informacje.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this._Informacje.UseVisualStyleBackColor = true;
-			this._Informacje.Click += new System.EventHandler(this.button2_Click);
+			this._Informacje.Click += new System.EventHandler(this._Informacje_Click);
 			// 
 			// _Kopiuj
 			// 
@@ -1552,16 +1552,16 @@ namespace VelteRix
 				// full opacity. For example, 200 becomes 11 * 17 = 187, and 255 stays 255. The
 				// swatch is a new 29x12 bitmap with a one-pixel black outline on its edges.
 				__KolorDaty = Color.FromArgb(((value.R / 17) * 17),((value.G / 17) * 17),((value.B / 17) * 17));
-				Bitmap so = new Bitmap(29, 12);
-				using (Graphics kw = Graphics.FromImage(so))
+				Bitmap swatch = new Bitmap(29, 12);
+				using (Graphics gfx = Graphics.FromImage(swatch))
 				{
-					using (Pen na = new Pen(Color.Black, 1))
+					using (Pen pen = new Pen(Color.Black, 1))
 					{
-						kw.Clear(__KolorDaty);
-						kw.DrawRectangle(na, 0, 0, 28, 11);
+						gfx.Clear(__KolorDaty);
+						gfx.DrawRectangle(pen, 0, 0, 28, 11);
 					}
 				}
-				_KolorDatyB.Image = so;
+				_KolorDatyB.Image = swatch;
 			}
 		}
 		private Color _KolorRamki
@@ -1574,16 +1574,16 @@ namespace VelteRix
 			{
 				// Same 16-level rounding and swatch as _KolorDaty.
 				__KolorRamki = Color.FromArgb(((value.R / 17) * 17),((value.G / 17) * 17),((value.B / 17) * 17));
-				Bitmap so = new Bitmap(29, 12);
-				using (Graphics kw = Graphics.FromImage(so))
+				Bitmap swatch = new Bitmap(29, 12);
+				using (Graphics gfx = Graphics.FromImage(swatch))
 				{
-					using (Pen na = new Pen(Color.Black, 1))
+					using (Pen pen = new Pen(Color.Black, 1))
 					{
-						kw.Clear(__KolorRamki);
-						kw.DrawRectangle(na, 0, 0, 28, 11);
+						gfx.Clear(__KolorRamki);
+						gfx.DrawRectangle(pen, 0, 0, 28, 11);
 					}
 				}
-				_KolorRamkiB.Image = so;
+				_KolorRamkiB.Image = swatch;
 			}
 		}
 		#endregion
@@ -1611,7 +1611,7 @@ namespace VelteRix
 		{
 			Close();
 		}
-		void button2_Click(object sender, EventArgs e)
+		void _Informacje_Click(object sender, EventArgs e)
 		{
 			new About().ShowDialog();
 		}
@@ -1693,7 +1693,7 @@ namespace VelteRix
 			Aktualizuj();
 			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
 		}
-		void checkBox1_CheckedChanged(object sender, EventArgs e)
+		void _ZnakWodny_CheckedChanged(object sender, EventArgs e)
 		{
 			if (_ZnakWodny.Checked)
 			{
@@ -2050,7 +2050,7 @@ namespace VelteRix
 		/// </summary>
 		void Aktualizuj()
 		{
-			bool n = true;
+			bool notListed = true;
 			// The same text names the Send To file and its list entry. A match means the current
 			// settings are already listed, so adding is disabled.
 			string text = "BRIVAVIK-" + Config.ToString();
@@ -2059,11 +2059,11 @@ namespace VelteRix
 			{
 				if (item == text)
 				{
-					n = false;
+					notListed = false;
 					break;
 				}
 			}
-			_DodajDoListy.Enabled = n;
+			_DodajDoListy.Enabled = notListed;
 			_UsunZListy.Enabled = _ListaWyslijDo.SelectedIndex >= 0;
 		}
 		#endregion
@@ -2342,11 +2342,11 @@ namespace VelteRix
 			_JakoscObrazu.SelectedIndex = (int)Config.JakoscObrazu;
 			// The item whose Tag equals Language.Name gets the check. The language click handlers
 			// clear all checks before switching.
-			foreach (ToolStripMenuItem asdf in _MenuJezyka.Items)
+			foreach (ToolStripMenuItem item in _MenuJezyka.Items)
 			{
-				if ((string)asdf.Tag == Language.Name)
+				if ((string)item.Tag == Language.Name)
 				{
-					asdf.Checked = true;
+					item.Checked = true;
 					break;
 				}
 			}
@@ -2390,7 +2390,7 @@ namespace VelteRix
 				{
 					Config.ObrazZnakuWodnego = new Bitmap(_OpenFileDialog.FileName);
 					// If the box is already checked, only the preview is redrawn. Otherwise
-					// checking it runs checkBox1_CheckedChanged, which redraws.
+					// checking it runs _ZnakWodny_CheckedChanged, which redraws.
 					if (_ZnakWodny.Checked)
 					{
 						_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
@@ -2430,7 +2430,7 @@ namespace VelteRix
 			Config.ObrazZnakuWodnego = null;
 			_ZapiszZnak.Enabled = false;
 			_UsunZnak.Enabled = false;
-			// Unchecking goes through checkBox1_CheckedChanged, which disables the panel and
+			// Unchecking goes through _ZnakWodny_CheckedChanged, which disables the panel and
 			// redraws. Nothing happens there if the box was already clear.
 			_ZnakWodny.Checked = false;
 		}

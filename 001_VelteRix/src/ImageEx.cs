@@ -718,7 +718,7 @@ namespace VelteRix
             if (wmBitmap != null)
             {
                 int wmLeft = 0;
-                int wmRight = 0;
+                int wmTop = 0;
 
 
                 // wc modulo 3
@@ -740,13 +740,13 @@ namespace VelteRix
                 switch ((config.PolozenieZnaku - 1) / 3)
                 {
                 case 0:
-                    wmRight = wmMargin;
+                    wmTop = wmMargin;
                     break;
                 case 1:
-                    wmRight = (rect.Height - wmBitmap.Height) / 2;
+                    wmTop = (rect.Height - wmBitmap.Height) / 2;
                     break;
                 case 2:
-                    wmRight = rect.Height - wmBitmap.Height - wmMargin;
+                    wmTop = rect.Height - wmBitmap.Height - wmMargin;
                     break;
                 }
 
@@ -762,7 +762,7 @@ namespace VelteRix
                 // 8 - Prawa Dolna 
 
                 wmRect = new Rectangle(
-                    wmLeft, wmRight,
+                    wmLeft, wmTop,
                     rect.Width, rect.Height);
             }
             else

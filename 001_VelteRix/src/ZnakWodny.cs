@@ -16,7 +16,7 @@ namespace VelteRix
             // This reads this program's own executable. A watermark image may be appended to its
             // end, followed by a 7-byte trailer: the ASCII characters "SNS" and then an Int32
             // with the image length. The file must fit in this fixed buffer.
-            Bitmap resIcon = null;
+            Bitmap watermark = null;
             byte[] buffer = new byte[10383360];
             int pos;
 
@@ -51,13 +51,13 @@ namespace VelteRix
                             stream2.Write(buffer, pos - watermarkImageLength - 7, watermarkImageLength);
 
                             stream2.Seek(0, SeekOrigin.Begin);
-                            resIcon = new Bitmap(stream2);
+                            watermark = new Bitmap(stream2);
                         }
                     }
                 }
             }
 
-            return resIcon;
+            return watermark;
         }
 
         // -----------------------------------------------------------------------------------------------

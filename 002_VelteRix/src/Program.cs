@@ -21,7 +21,7 @@ namespace VelteRix
         private static System.Diagnostics.Process CreateRawProcess(string parameter)
         {
             // Wydobycie pliku dcraw.exe z zasobów
-            Stream embeddedFrwlDll = Assembly.GetExecutingAssembly().GetManifestResourceStream("VelteRix.dcraw.exe");
+            Stream embeddedDcraw = Assembly.GetExecutingAssembly().GetManifestResourceStream("VelteRix.dcraw.exe");
 
             string configDir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\SNS-Resizer";
             string DcrawExe = configDir + @"\dcraw.exe";
@@ -37,11 +37,11 @@ namespace VelteRix
                 {
                     using (BinaryWriter blob = new BinaryWriter(File.Create(DcrawExe)))
                     {
-                        int length = (int)embeddedFrwlDll.Length;
-                        Byte[] dllBytes = new Byte[length];
+                        int length = (int)embeddedDcraw.Length;
+                        Byte[] exeBytes = new Byte[length];
 
-                        embeddedFrwlDll.Read(dllBytes, 0, length);
-                        blob.Write(dllBytes, 0, length);
+                        embeddedDcraw.Read(exeBytes, 0, length);
+                        blob.Write(exeBytes, 0, length);
                     }
                 }
                 catch { }
@@ -232,7 +232,7 @@ namespace VelteRix
         }
 
         // -----------------------------------------------------------------------------------------------
-        private static int RozmiaruPliku(Image image, int q)
+        private static int RozmiarPliku(Image image, int q)
         {
             // Zwraca rozmiar pliku graficznego (jpeg) przy zadanej kompresji
             // Jeśli plik o takich parametrach nie mieści się w buforze, zwracana jest wartość int.MaxValue
@@ -262,22 +262,22 @@ namespace VelteRix
         {
             // In limit mode, WspolczynnikKompresji is a size limit in kilobytes. For example, a
             // setting of 300 allows 307,200 bytes.
-            int dd = _Config.WspolczynnikKompresji * 1024;
+            int limit = _Config.WspolczynnikKompresji * 1024;
 
             // This check runs only on the first call. If even quality 0 exceeds the limit, -1 is
             // returned and the file is reported as IGNORED. If quality 100 fits, the search is
             // skipped.
             if (l == 0 && r == 100)
             {
-                int lSize = RozmiaruPliku(image, 0);
+                int lSize = RozmiarPliku(image, 0);
 
-                if (lSize == dd)
+                if (lSize == limit)
                     return 0;
                 else
-                    if (lSize > dd)
+                    if (lSize > limit)
                         return -1;
 
-                if (RozmiaruPliku(image, 100) <= dd)
+                if (RozmiarPliku(image, 100) <= limit)
                     return 100;
             }
 
@@ -285,12 +285,12 @@ namespace VelteRix
             if (r - l > 1)
             {
                 int x2 = (l + r) / 2;
-                int s = RozmiaruPliku(image, x2);
+                int s = RozmiarPliku(image, x2);
 
-                if (s == dd)
+                if (s == limit)
                     return x2;
                 else
-                    if (s < dd)
+                    if (s < limit)
                         return WyznaczenieWspolczynnikaKompresji(image, x2, r);
                     else
                         return WyznaczenieWspolczynnikaKompresji(image, l, x2);
@@ -298,7 +298,7 @@ namespace VelteRix
             else
             {
                 // Here r and l are adjacent. The higher quality is preferred when it still fits.
-                if (RozmiaruPliku(image, r) <= dd)
+                if (RozmiarPliku(image, r) <= limit)
                     return r;
                 else
                     return l;
@@ -326,10 +326,10 @@ namespace VelteRix
                     using (BinaryWriter blob = new BinaryWriter(File.Create(Configurator)))
                     {
                         int length = (int)resource.Length;
-                        Byte[] dllBytes = new Byte[length];
+                        Byte[] exeBytes = new Byte[length];
 
-                        resource.Read(dllBytes, 0, length);
-                        blob.Write(dllBytes, 0, length);
+                        resource.Read(exeBytes, 0, length);
+                        blob.Write(exeBytes, 0, length);
                         break;
                     }
                 }
@@ -565,7 +565,7 @@ namespace VelteRix
                                     if (x >= 0)
                                     {
                                         // The chosen quality overwrites the shared encoder
-                                        // parameter. RozmiaruPliku also overwrites it during the
+                                        // parameter. RozmiarPliku also overwrites it during the
                                         // search.
                                         _EncoderParameters.Param[0] = new EncoderParameter(Encoder.Quality, x);
                                         dest1.Save(destName, _Encoder, _EncoderParameters);
