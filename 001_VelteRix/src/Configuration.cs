@@ -61,17 +61,8 @@ namespace VelteRix
                 parameters = parameters.Substring(0, 1) + parameters.Substring(1).Replace('W', 'Z');
                 // Cuts the size off at the first option letter, so "W640S" leaves "W640" as the
                 // size.
-                string mp = parameters.Split('Q')[0];
-                string a1 = mp.Split('L')[0];
-                string a2 = a1.Split('M')[0];
-                string a3 = a2.Split('R')[0];
-                string a4 = a3.Split('C')[0];
-                string a5 = a4.Split('E')[0];
-                string a6 = a5.Split('T')[0];
-                string a7 = a6.Split('S')[0];
-                string a8 = a7.Split('D')[0];
-                string a9 = a8.Split('Z')[0];
-                string size = a9.Split('F')[0];
+                string size = parameters.Split('Q')[0].Split('L')[0].Split('M')[0].Split('R')[0].Split('C')[0]
+                    .Split('E')[0].Split('T')[0].Split('S')[0].Split('D')[0].Split('Z')[0].Split('F')[0];
 
                 if (size != string.Empty)
                 {
@@ -134,16 +125,8 @@ namespace VelteRix
                 Limit = false;
                 try
                 {
-                    string pv = parameters.Split('Q')[1];
-                    string b1 = pv.Split('M')[0];
-                    string b2 = b1.Split('R')[0];
-                    string b3 = b2.Split('C')[0];
-                    string b4 = b3.Split('E')[0];
-                    string b5 = b4.Split('T')[0];
-                    string b6 = b5.Split('S')[0];
-                    string b7 = b6.Split('D')[0];
-                    string b8 = b7.Split('Z')[0];
-                    WspolczynnikKompresji = int.Parse(b8.Split('F')[0]);
+                    WspolczynnikKompresji = int.Parse(parameters.Split('Q')[1].Split('M')[0].Split('R')[0].Split('C')[0]
+                        .Split('E')[0].Split('T')[0].Split('S')[0].Split('D')[0].Split('Z')[0].Split('F')[0]);
 
                     if (WspolczynnikKompresji < 0 || WspolczynnikKompresji > 100)
                         throw new Exception();
@@ -155,16 +138,8 @@ namespace VelteRix
                 Limit = true;
                 try
                 {
-                    string pw = parameters.Split('L')[1];
-                    string a1 = pw.Split('M')[0];
-                    string a2 = a1.Split('R')[0];
-                    string a3 = a2.Split('C')[0];
-                    string a4 = a3.Split('E')[0];
-                    string a5 = a4.Split('T')[0];
-                    string a6 = a5.Split('S')[0];
-                    string a7 = a6.Split('D')[0];
-                    string a8 = a7.Split('Z')[0];
-                    WspolczynnikKompresji = int.Parse(a8.Split('F')[0]);
+                    WspolczynnikKompresji = int.Parse(parameters.Split('L')[1].Split('M')[0].Split('R')[0].Split('C')[0]
+                        .Split('E')[0].Split('T')[0].Split('S')[0].Split('D')[0].Split('Z')[0].Split('F')[0]);
 
                     // With Limit on, the factor is a size limit in 1..5000 rather than a JPEG
                     // quality.
@@ -237,20 +212,11 @@ namespace VelteRix
                 {
                     try
                     {
-                        string pp = parameters.Split('F')[1];
-                        string a1 = pp.Split('M')[0];
-                        string a2 = a1.Split('R')[0];
-                        string a3 = a2.Split('C')[0];
-                        string a4 = a3.Split('E')[0];
-                        string a5 = a4.Split('T')[0];
-                        string a6 = a5.Split('S')[0];
-                        string a7 = a6.Split('D')[0];
-                        string a8 = a7.Split('Z')[0];
-                        string a9 = a8.Split('Q')[0];
-                        string a10 = a9.Split('L')[0];
+                        string width = parameters.Split('F')[1].Split('M')[0].Split('R')[0].Split('C')[0].Split('E')[0]
+                            .Split('T')[0].Split('S')[0].Split('D')[0].Split('Z')[0].Split('Q')[0].Split('L')[0];
                         // Frame width is always two digits, matching the "D2" written by ToString,
                         // so 5 is stored as "05".
-                        SzerokoscRamki = int.Parse(a10.Substring(0, 2));
+                        SzerokoscRamki = int.Parse(width.Substring(0, 2));
 
                         if (SzerokoscRamki < 1 || SzerokoscRamki > 99)
                             throw new Exception();

@@ -1691,7 +1691,7 @@ namespace VelteRix
 				Config.Ramka = false;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _ZnakWodny_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1758,7 +1758,7 @@ namespace VelteRix
 				Config.ZnakWodny = false;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		/// <summary>
 		/// Runs both for the button being cleared and for the one being set, so one click redraws
@@ -1771,7 +1771,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 1;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie2_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1780,7 +1780,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 2;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie3_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1789,7 +1789,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 3;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie4_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1798,7 +1798,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 4;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie5_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1807,7 +1807,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 5;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie6_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1816,7 +1816,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 6;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie7_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1825,7 +1825,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 7;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie8_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1834,7 +1834,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 8;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _Polozenie9_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1843,7 +1843,7 @@ namespace VelteRix
 				Config.PolozenieZnaku = 9;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _DataWykonania_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1899,7 +1899,7 @@ namespace VelteRix
 				Config.DataWykonania = false;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty1_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1910,7 +1910,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 1;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty2_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1919,7 +1919,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 2;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty3_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1928,7 +1928,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 3;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty4_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1937,7 +1937,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 4;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty5_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1946,7 +1946,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 5;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty6_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1955,7 +1955,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 6;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty7_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1964,7 +1964,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 7;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty8_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1973,7 +1973,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 8;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PolozenieDaty9_CheckedChanged(object sender, EventArgs e)
 		{
@@ -1982,7 +1982,7 @@ namespace VelteRix
 				Config.PolozenieDaty = 9;
 			}
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _KolorDatyB_CheckedChanged(object sender, EventArgs e)
 		{
@@ -2000,7 +2000,7 @@ namespace VelteRix
 					// dialog choice.
 					Config.KolorCzcionki = _KolorDaty;
 					Aktualizuj();
-					_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+					_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 				}
 			}
 		}
@@ -2016,7 +2016,7 @@ namespace VelteRix
 					_KolorRamki = _ColorDialog.Color;
 					Config.KolorRamki = _KolorRamki;
 					Aktualizuj();
-					_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+					_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 				}
 			}
 		}
@@ -2024,25 +2024,25 @@ namespace VelteRix
 		{
 			Config.WielkoscCzcionki = (int)_WielkoscDaty.Value;
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PrzezroczystoscDaty_ValueChanged(object sender, EventArgs e)
 		{
 			Config.PrzezroczystoscCzcionki = (int)_PrzezroczystoscDaty.Value;
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _SzerokoscRamki_ValueChanged(object sender, EventArgs e)
 		{
 			Config.SzerokoscRamki = (int)_SzerokoscRamki.Value;
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		void _PrzezroczystoscRamki_ValueChanged(object sender, EventArgs e)
 		{
 			Config.PrzezroczystoscRamki = (int)_PrzezroczystoscRamki.Value;
 			Aktualizuj();
-			_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+			_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 		}
 		
 		/// <summary>
@@ -2393,7 +2393,7 @@ namespace VelteRix
 					// checking it runs _ZnakWodny_CheckedChanged, which redraws.
 					if (_ZnakWodny.Checked)
 					{
-						_Obraz.Image = ImageEx.GetImage(_Image, (Config.ToBase()), _Data);
+						_Obraz.Image = ImageEx.GetImage(_Image, Config.ToBase(), _Data);
 					}
 					else
 					{

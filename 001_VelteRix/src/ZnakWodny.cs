@@ -37,8 +37,7 @@ namespace VelteRix
 
                     if (reader.ReadChar() == 'S' && reader.ReadChar() == 'N' && reader.ReadChar() == 'S')
                     {
-                        int mark = reader.ReadInt32();
-                        int watermarkImageLength = mark;
+                        int watermarkImageLength = reader.ReadInt32();
 
                         // The image bytes lie directly before the trailer, starting at pos -
                         // length - 7.

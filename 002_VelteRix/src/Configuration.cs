@@ -613,7 +613,7 @@ namespace VelteRix
                         // Rounds to the nearest pixel and never returns 0. Example: long edge 800
                         // from 4000x3000 gives height 800 * 3000 / 4000 = 600.
                         height = (int)(
-                            (float)width * (float)srcHeight / (float)srcWidth
+                            (float)width * srcHeight / srcWidth
                             + 0.5f);
                         if (height == 0)
                         {
@@ -628,7 +628,7 @@ namespace VelteRix
                             return null;
                         }
                         width = (int)(
-                            (float)height * (float)srcWidth / (float)srcHeight
+                            (float)height * srcWidth / srcHeight
                             + 0.5f);
                         if (width == 0)
                         {
@@ -647,7 +647,7 @@ namespace VelteRix
                             return null;
                         }
                         height = (int)(
-                            (float)width * (float)srcHeight / (float)srcWidth
+                            (float)width * srcHeight / srcWidth
                             + 0.5f);
                         if (height == 0)
                         {
@@ -662,7 +662,7 @@ namespace VelteRix
                             return null;
                         }
                         width = (int)(
-                            (float)height * (float)srcWidth / (float)srcHeight
+                            (float)height * srcWidth / srcHeight
                             + 0.5f);
                         if (width == 0)
                         {
@@ -679,7 +679,7 @@ namespace VelteRix
                         return null;
                     }
                     height = (int)(
-                        (float)width * (float)srcHeight / (float)srcWidth
+                        (float)width * srcHeight / srcWidth
                         + 0.5f);
                     if (height == 0)
                     {
@@ -695,7 +695,7 @@ namespace VelteRix
                         return null;
                     }
                     width = (int)(
-                        (float)height * (float)srcWidth / (float)srcHeight
+                        (float)height * srcWidth / srcHeight
                         + 0.5f);
                     if (width == 0)
                     {
@@ -743,8 +743,8 @@ namespace VelteRix
                     // horizontal crop offset; otherwise Y is the vertical crop offset. Example:
                     // 4000x3000 into 800x600 gives w = 800, so the offset is (h - 600) / 2 = 0.
                     int w = (int)(
-                            (float)height * (float)srcWidth /
-                            (float)srcHeight + 0.5f);
+                            (float)height * srcWidth /
+                            srcHeight + 0.5f);
                     if (w > width)
                     {
                         newRect = new Rectangle(
@@ -753,8 +753,8 @@ namespace VelteRix
                     else
                     {
                         int h = (int)(
-                            (float)width * (float)srcHeight /
-                            (float)srcWidth + 0.5f);
+                            (float)width * srcHeight /
+                            srcWidth + 0.5f);
                         newRect = new Rectangle(
                             0, (h - height) / 2, width, height);
                     }
@@ -767,7 +767,7 @@ namespace VelteRix
                         return null;
                     }
                     height = (int)(
-                        (float)width * (float)srcHeight / (float)srcWidth
+                        (float)width * srcHeight / srcWidth
                         + 0.5f);
                     if (height == 0)
                     {
@@ -784,7 +784,7 @@ namespace VelteRix
                             return null;
                         }
                         width = (int)(
-                            (float)height * (float)srcWidth / (float)srcHeight
+                            (float)height * srcWidth / srcHeight
                             + 0.5f);
                         if (width == 0)
                         {
@@ -815,10 +815,9 @@ namespace VelteRix
             var clientRectangle = this._GetRectangle(srcWidth, srcHeight);
             if (clientRectangle.HasValue && this.Ramka && this.PrzezroczystoscRamki == 0)
             {
-                var rectangle = clientRectangle.Value;
                 clientRectangle =
                     new Rectangle(
-                        rectangle.Left,
+                        clientRectangle.Value.Left,
                         clientRectangle.Value.Top,
                         clientRectangle.Value.Width + (this.SzerokoscRamki + 2) * 2,
                         clientRectangle.Value.Height + (this.SzerokoscRamki + 2) * 2

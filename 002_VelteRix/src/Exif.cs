@@ -134,8 +134,7 @@ namespace VelteRix
 
         private static System.Drawing.Imaging.PropertyItem CreatePropertyItem()
         {
-            PropertyItem someFormatingInfo = new PropertyItem(0, 0, 0, new byte[0]);
-            return someFormatingInfo.ToPropertyItem();
+            return new PropertyItem(0, 0, 0, new byte[0]).ToPropertyItem();
         }
 
         private static System.Drawing.Imaging.PropertyItem CreatePropertyItem(short id, TagType type, byte[] data)

@@ -73,8 +73,6 @@ namespace VelteRix
 
                 dcraw.WaitForExit();
 
-                int exitCode = dcraw.ExitCode;
-
                 return result;
             }
         }
@@ -526,7 +524,7 @@ namespace VelteRix
                                         string[] newPath = srcName.Value.Substring(idx, srcName.Value.Length - idx).Split(new char[] { '\\', Path.DirectorySeparatorChar });
                                         string newDir2 = newDir;
 
-                                        for (int i = 0; i < (newPath).Length - 1; i++)
+                                        for (int i = 0; i < newPath.Length - 1; i++)
                                         {
                                             newDir2 += @"\" + newPath[i];
 
