@@ -2077,9 +2077,9 @@ namespace VelteRix
 		}
 		void _MetodaSkalowania_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// Indices 4 and 5 are the frame-size and screen-size methods, the only ones given a
-			// second dimension.
-			if (_MetodaSkalowania.SelectedIndex != 4 && _MetodaSkalowania.SelectedIndex != 5)
+			// The frame-size and screen-size methods are the only ones given a second dimension.
+			if (_MetodaSkalowania.SelectedIndex != (int)MetodaSkalowania.RozmiarRamki &&
+				_MetodaSkalowania.SelectedIndex != (int)MetodaSkalowania.RozmiarEkranu)
 			{
 				_Rozmiar2.Visible = false;
 				_LabelRozmiaru2.Visible = false;

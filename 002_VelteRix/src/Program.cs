@@ -211,7 +211,7 @@ namespace VelteRix
             {
                 // The Software tag (0x131) is always set on the output. The copy loop below skips
                 // 0x131 so that this value is not overwritten.
-                result.SetPropertyItem(Exif.CreatePropertyItem((Exif.TagID)0x131, "BRIVAVIK-Resizer v1.7.2"));
+                result.SetPropertyItem(Exif.CreatePropertyItem(Exif.TagID.Software, "BRIVAVIK-Resizer v1.7.2"));
 
                 if (_Config.KopiowanieMetadanych)
                 {
