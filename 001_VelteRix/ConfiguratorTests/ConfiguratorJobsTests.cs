@@ -9,8 +9,7 @@ using Xunit;
 namespace VelteRix
 {
     /// <summary>
-    /// The configurator's jobs (C1-C8 of JOBS.md), through Program.Main and Form1 as the resizer
-    /// starts them.
+    /// The configurator's jobs, through Program.Main and Form1 as the resizer starts them.
     /// </summary>
     public class ConfiguratorJobsTests
     {
@@ -25,7 +24,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C1_OpensWithThePresetAndWatermarkOfTheResizer_AndEveryControlEditsIt()
+        public void OpensWithThePresetAndWatermarkOfTheResizer_AndEveryControlEditsIt()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             using (Bitmap watermark = ConfiguratorRun.Watermark(Color.Red))
@@ -57,7 +56,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C2_ThePreviewShowsFrameDateAndWatermark()
+        public void ThePreviewShowsFrameDateAndWatermark()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             using (Bitmap watermark = ConfiguratorRun.Watermark(Color.Red))
@@ -89,7 +88,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C3_SaveRenamesTheResizer_CopyMakesANewOne_CancelChangesNothing()
+        public void SaveRenamesTheResizer_CopyMakesANewOne_CancelChangesNothing()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             using (Bitmap watermark = ConfiguratorRun.Watermark(Color.Red))
@@ -122,7 +121,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C4_TheSendToListShowsAddsAndRemovesPresets()
+        public void TheSendToListShowsAddsAndRemovesPresets()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             using (Bitmap watermark = ConfiguratorRun.Watermark(Color.Red))
@@ -153,7 +152,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C5_TheWatermarkIsLoadedSavedAsPngAndRemoved()
+        public void TheWatermarkIsLoadedSavedAsPngAndRemoved()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             using (Bitmap watermark = ConfiguratorRun.Watermark(Color.Blue))
@@ -187,7 +186,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C6_TheDateAndFrameColoursAreChosenIn16LevelsAChannel()
+        public void TheDateAndFrameColoursAreChosenIn16LevelsAChannel()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             {
@@ -209,7 +208,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C7_TheLanguageChangesAtOnce_AndIsKeptForTheNextStart()
+        public void TheLanguageChangesAtOnce_AndIsKeptForTheNextStart()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             {
@@ -232,7 +231,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void C8_TheAboutDialogShowsTheProgram()
+        public void TheAboutDialogShowsTheProgram()
         {
             using (ConfiguratorRun run = new ConfiguratorRun())
             {

@@ -10,8 +10,8 @@ using Xunit;
 namespace VelteRix
 {
     /// <summary>
-    /// The resizer's jobs (R1-R10 of JOBS.md), each run as a user runs it: a copy named after its
-    /// preset, given pictures and folders.
+    /// The resizer's jobs, each run as a user runs it: a copy named after its preset,
+    /// given pictures and folders.
     /// </summary>
     public class ResizerJobsTests
     {
@@ -19,7 +19,7 @@ namespace VelteRix
         static readonly Color Blue = Color.FromArgb(0, 0, 255);
 
         [Fact]
-        public void R1_EveryScalingMethodGivesItsSize_AndTheBoxCutsTheMiddle()
+        public void EveryScalingMethodGivesItsSize_AndTheBoxCutsTheMiddle()
         {
             using (ResizerRun run = new ResizerRun())
             {
@@ -48,7 +48,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R2_QualitySetsTheJpegQuality_AndALimitKeepsTheFileUnderIt()
+        public void QualitySetsTheJpegQuality_AndALimitKeepsTheFileUnderIt()
         {
             using (ResizerRun run = new ResizerRun())
             {
@@ -70,7 +70,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R3_SkipsPicturesThatWouldBeEnlarged()
+        public void SkipsPicturesThatWouldBeEnlarged()
         {
             using (ResizerRun run = new ResizerRun())
             {
@@ -89,7 +89,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R4_FoldersGiveTheirFiles_IntoTheChosenFolder()
+        public void FoldersGiveTheirFiles_IntoTheChosenFolder()
         {
             using (ResizerRun run = new ResizerRun())
             {
@@ -123,7 +123,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R5_TheDateTakenIsStampedOnThePicture()
+        public void TheDateTakenIsStampedOnThePicture()
         {
             using (ResizerRun run = new ResizerRun())
             using (Bitmap grey = ResizerRun.Picture(400, 300, Color.Gray))
@@ -160,7 +160,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R6_AnOpaqueFrameGrowsThePicture_ATransparentOneBlendsOverIt()
+        public void AnOpaqueFrameGrowsThePicture_ATransparentOneBlendsOverIt()
         {
             using (ResizerRun run = new ResizerRun())
             {
@@ -188,7 +188,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R7_TheWatermarkInTheResizersFileIsBlendedOn()
+        public void TheWatermarkInTheResizersFileIsBlendedOn()
         {
             using (ResizerRun run = new ResizerRun())
             using (Bitmap watermark = new Bitmap(60, 20))
@@ -217,7 +217,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R8_TheExifOrientationIsTurnedIntoThePixels()
+        public void TheExifOrientationIsTurnedIntoThePixels()
         {
             using (ResizerRun run = new ResizerRun())
             using (Bitmap picture = ResizerRun.Picture(300, 200, Red, g => g.FillRectangle(Brushes.Blue, 0, 0, 150, 100)))
@@ -239,7 +239,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R9_RawFilesAreReadThroughDcraw()
+        public void RawFilesAreReadThroughDcraw()
         {
             using (ResizerRun run = new ResizerRun())
             {
@@ -257,7 +257,7 @@ namespace VelteRix
         }
 
         [Fact]
-        public void R10_WithoutAPresetTheConfiguratorIsWrittenOutAndStarted()
+        public void WithoutAPresetTheConfiguratorIsWrittenOutAndStarted()
         {
             using (ResizerRun run = new ResizerRun())
             {
